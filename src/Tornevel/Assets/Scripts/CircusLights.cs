@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class CircusLights : MonoBehaviour
+{
+    public float interval;
+    public GameObject[] lights;
+
+    private float _timer;
+    private int _index;
+
+
+    private void Start()
+    {
+        _timer = interval;
+        _index = 0;
+
+        foreach (var i in lights)
+        {
+            i.Signal("TurnOff");
+        }
+
+        if (lights.Length > 0)
+        {
+            lights[_index].Signal("TurnOn");
+        }
+    }
+
+    private void Update()
+    {
+        if (lights.Length > 0)
+        {
+            _timer -= Time.deltaTime;
+            if (_timer <= 0)
+            {
+                _timer = interval;
+
+                lights[_index++].Signal("TurnOff");
+
+                if (_index >= lights.Length)
+                {
+                    _index = 0;
+                }
+
+                lights[_index].Signal("TurnOn");
+            }
+        }
+    }
+}
