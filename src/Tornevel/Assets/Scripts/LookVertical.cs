@@ -18,6 +18,11 @@ public class LookVertical : MonoBehaviour
         _state = false;
     }
 
+    private void Start()
+    {
+        Enable();
+    }
+
     private void Update()
     {
         if (_state)
