@@ -14,9 +14,9 @@ public class CircusLights : MonoBehaviour
         _timer = interval;
         _index = 0;
 
-        foreach (var i in lights)
+        foreach (var light in lights)
         {
-            i.Signal("TurnOff");
+            light.Signal("TurnOff");
         }
 
         if (lights.Length > 0)
