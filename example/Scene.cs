@@ -102,7 +102,7 @@ public class Scene
         circusLights = Add("CircusLights", null, 0, 5, 0).AddComponent<CircusLights>();
         circusLights.interval = 0.5f;
         circusLights.lights = new GameObject[3];
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < circusLights.lights.Length; i++)
         {
             circusLights.lights[i] = Add("CircusLight" + i, circusLights.gameObject, i, 0, 0);
             var light = circusLights.lights[i].AddComponent<CircusLight>();
@@ -123,7 +123,7 @@ public class Scene
     public void Frame()
     {
         Time.deltaTime = 0.02f;
-        Time.time += 0.02f;
+        Time.time += Time.deltaTime;
         Send("Update");
         Send("FixedUpdate");
         Input.buttonsDown.Clear();
